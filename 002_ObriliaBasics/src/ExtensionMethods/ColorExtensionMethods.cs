@@ -1,0 +1,16 @@
+using System.Drawing;
+
+namespace Obrilia.Basics.ExtensionMethods
+{
+	public static class ColorExtensionMethods
+	{
+		/// <summary>
+		/// Unknown names give a colour with all components zero.
+		/// </summary>
+		public static System.Drawing.Color FromString( string colorName )
+		{
+			Color c = Color.FromName( colorName );
+			return c;
+		}
+	}
+}
