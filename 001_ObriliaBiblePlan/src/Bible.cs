@@ -114,12 +114,10 @@ namespace Obrilia.BiblePlan
             if (books[bookName] == null)
                 throw new ArgumentException(
                     "No book found with name " + bookName);
-            // Checks the alias as given but stores it upper-cased, so a mixed-case alias already
-            // stored upper-cased is not detected and is overwritten.
-            if (books[alias] != null)
+            if (books[alias.ToUpper()] != null)
                 throw new ArgumentException(
                     "The alias " + alias + " is already defined");
-            books[alias.ToUpper()] = books[bookName];
+            books[alias.ToUpper()] = books[alias] = books[bookName];
         }
 
 

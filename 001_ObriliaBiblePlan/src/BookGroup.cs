@@ -328,12 +328,9 @@ namespace Obrilia.BiblePlan
                 // start or end are covered by adding Start and End.
                 if ((vr.Start < paragraphMarkers[i]) && (vr.End > paragraphMarkers[i]))
                     boundaries[paragraphMarkers[i]] = paragraphMarkers[i];
-                // Start and End are re-added on every pass; harmless because the SortedList key
-                // just overwrites, but if there are no paragraph markers at all they are never
-                // added and no ranges result.
-                boundaries[vr.Start] = vr.Start;
-                boundaries[vr.End] = vr.End;
             }
+            boundaries[vr.Start] = vr.Start;
+            boundaries[vr.End] = vr.End;
 
             //  Next, simply add a verse range for each possible pair of end points 
             //  in the resulting SortedList, whilst not going over the maximum.

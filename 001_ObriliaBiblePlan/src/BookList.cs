@@ -245,6 +245,54 @@ namespace Obrilia.BiblePlan
 
 
         /// <summary>
+        /// Dates a plan that <see cref="DevisePlan"/> returned, one day after 
+        /// another from the start date, and works out its figures.
+        /// </summary>
+        /// <param name="start">The date of the first day.</param>
+        /// <param name="plan">The passages of each day.</param>
+        /// <param name="heading">The first line of the results.</param>
+        /// <returns>The dated plan as text, with its figures.</returns>
+        internal static ResultDetails DateVerses(DateTime start, VerseRange[][] plan, string heading)
+        {
+            ResultDetails retVal = new ResultDetails();
+            string results = heading + "\r\n";
+            long[] dayScores = new long[plan.Length];
+            string[] passages = new string[plan.Length];
+            for (int i = 0; i < plan.Length; i++)
+            {
+                string[] ranges = new string[plan[i].Length];
+                for (int j = 0; j < plan[i].Length; j++)
+                {
+                    ranges[j] = plan[i][j].ToString();
+                    dayScores[i] += plan[i][j].NumberWords;
+                }
+                passages[i] = string.Join("; ", ranges);
+                results += start.AddDays(i).ToString("ddd d MMM yyyy") + "\t" + passages[i] + "\r\n";
+            }
+            int lightest = 0, heaviest = 0;
+            double total = 0, totalSquared = 0;
+            for (int i = 0; i < plan.Length; i++)
+            {
+                total += dayScores[i];
+                totalSquared += (double)dayScores[i] * dayScores[i];
+                if (dayScores[i] < dayScores[lightest])
+                    lightest = i;
+                if (dayScores[i] > dayScores[heaviest])
+                    heaviest = i;
+            }
+            retVal.results = results;
+            retVal.numberDays = plan.Length;
+            retVal.averageScore = total / plan.Length;
+            retVal.averageSquaredScore = totalSquared / plan.Length;
+            retVal.minimumPercent = 100 * (retVal.averageScore - dayScores[lightest]) / retVal.averageScore;
+            retVal.maximumPercent = 100 * (dayScores[heaviest] - retVal.averageScore) / retVal.averageScore;
+            retVal.shortestPassage = passages[lightest];
+            retVal.longestPassage = passages[heaviest];
+            return retVal;
+        }
+
+
+        /// <summary>
         /// Forms a list of Books of the Bible with the corresponding names 
         /// presented in bookNames.
         /// </summary>
