@@ -20,8 +20,7 @@ namespace Obrilia.BiblePlan
             Bible bible = Bible.GetBible();
             if (bible.IsAssembled)
                 return;
-            string path = Path.Combine(Path.GetDirectoryName(
-                typeof(BibleLoader).Assembly.Location), Path.Combine("Data", "kjv.txt"));
+            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine("Data", "kjv.txt"));
 
             //  The counts go in while the Bible is still being assembled; the names and marks 
             //  can only be set afterwards.
