@@ -71,7 +71,7 @@ namespace Obrilia.Tests
 
         private string InEntryProcess(string check)
         {
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ObriliaTests.exe");
+            string exe = new Uri(typeof(VersionCheckTests).Assembly.CodeBase).LocalPath;
             string arguments = check + " " + url;
             ProcessStartInfo start = Type.GetType("Mono.Runtime") == null ? new ProcessStartInfo(exe, arguments)
                 : new ProcessStartInfo("mono", "\"" + exe + "\" " + arguments);

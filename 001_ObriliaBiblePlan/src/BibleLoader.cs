@@ -20,7 +20,10 @@ namespace Obrilia.BiblePlan
             Bible bible = Bible.GetBible();
             if (bible.IsAssembled)
                 return;
-            string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Path.Combine("Data", "kjv.txt"));
+            //  CodeBase, unlike Location, is where the assembly was loaded from, even when a 
+            //  test runner runs a shadow copy of it.
+            string path = Path.Combine(Path.GetDirectoryName(new Uri(typeof(BibleLoader).Assembly.CodeBase).LocalPath),
+                Path.Combine("Data", "kjv.txt"));
 
             //  The counts go in while the Bible is still being assembled; the names and marks 
             //  can only be set afterwards.
