@@ -37,6 +37,8 @@ namespace Obrilia.BiblePlan.GUI
             dtpStart.Value = DateTime.Today;
             chkOnlyChapters.Checked = Settings.Default.OnlyChapters;
             nudLargestUnit.Value = Settings.Default.LargestUnitSize;
+            chkOnlyChapters.CheckedChanged += (o, e) => Settings.Default.OnlyChapters = chkOnlyChapters.Checked;
+            nudLargestUnit.ValueChanged += (o, e) => Settings.Default.LargestUnitSize = (int)nudLargestUnit.Value;
         }
 
         /// <summary>
@@ -78,8 +80,6 @@ namespace Obrilia.BiblePlan.GUI
 
         private void btnGenerate_Click(object sender, EventArgs e)
         {
-            Settings.Default.OnlyChapters = chkOnlyChapters.Checked;
-            Settings.Default.LargestUnitSize = (int)nudLargestUnit.Value;
             planStart = dtpStart.Value.Date;
             txtPlan.Text = lblSummary.Text = "";
             progressBar.Value = 0;
