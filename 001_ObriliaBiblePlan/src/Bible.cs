@@ -148,9 +148,9 @@ namespace Obrilia.BiblePlan
             //  had been attempted first.
             bool ok = false;
             string stringToTry = name.Replace(" ", "");
-            // Tries prefixes of the name with spaces removed, shortest first, starting from the
-            // empty prefix; the first prefix that is a known key decides the book.
-            for (int i = 0; ((i < stringToTry.Length) && ! ok); i++)
+            // Tries prefixes of the name with spaces removed, longest first, starting from the
+            // whole of it; the first prefix that is a known key decides the book.
+            for (int i = stringToTry.Length; ((i > 0) && ! ok); i--)
             {
                 string substring = stringToTry.Substring(0, i);
                 if (books[substring.ToUpper()] != null)
