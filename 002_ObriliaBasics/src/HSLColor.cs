@@ -15,13 +15,14 @@ namespace Obrilia.Basics
 		{
 			// Maps degrees to 0..1 in reverse direction: hue 90 gives 0.75.
 			this.hue = ( 360 - hue ) / 360;
+			// Saturation and lightness above 1 are percentages: 50 gives 0.5.
 			if( sat > 1.0 )
 			{
-				sat /= 1.0;
+				sat /= 100.0;
 			}
 			if( lum > 1.0 )
 			{
-				lum /= 1.0;
+				lum /= 100.0;
 			}
 			this.sat = sat;
 			this.lum = lum;

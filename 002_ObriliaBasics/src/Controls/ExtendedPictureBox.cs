@@ -82,10 +82,12 @@ namespace Obrilia.Basics.Controls
 
 		private void pbxInner_MouseLeave( object sender, EventArgs e )
 		{
-			// Leave carries no position, so the last recorded end point is used.
+			// Leave carries no position, so the drag ends at the last recorded end point, which is
+			// already in image coordinates and outlined.
 			if( rectangleState == RectangleState.Drawing )
 			{
-				FinishRectangle( (int) endX, (int) endY );
+				rectangleState = RectangleState.Drawn;
+				OnRectangleSelected( new RectangleSelectedEventArgs( (int) startX, (int) endX, (int) startY, (int) endY, lastMouseButton ) );
 			}
 		}
 
@@ -262,6 +264,11 @@ namespace Obrilia.Basics.Controls
 
 		private Point getImageCoords( Point controlCoords )
 		{
+			// With no image there is nothing to convert to.
+			if( pbxInner.Image == null )
+			{
+				return controlCoords;
+			}
 			double x = controlCoords.X / magnification;
 			double y = controlCoords.Y / magnification;
 			// Removes half the letterbox margin. With the example above, 200/0.25 - 400 = 400, an
@@ -305,7 +312,7 @@ namespace Obrilia.Basics.Controls
 			Point converted = getImageCoords( new Point( x, y ) );
 			x = converted.X;
 			y = converted.Y;
-			if( RectangleDrawingEnabled )
+			if( RectangleDrawingEnabled && pbxInner.Image != null )
 			{
 				if( rectangleState == RectangleState.Drawn )
 				{
@@ -316,6 +323,7 @@ namespace Obrilia.Basics.Controls
 				startX = endX = x;
 				startY = endY = y;
 				rectangleState = RectangleState.Drawing;
+				DrawRectangle( startX, endX, startY, endY );
 			}
 		}
 
@@ -349,7 +357,7 @@ namespace Obrilia.Basics.Controls
 
 		private void ClearRectangle()
 		{
-			if( rectangleState == RectangleState.Drawn )
+			if( rectangleState != RectangleState.None )
 			{
 				DrawRectangle( startX, endX, startY, endY );
 			}
@@ -401,15 +409,23 @@ namespace Obrilia.Basics.Controls
 
 			// Invert the pixels along the rectangle's edges
 			Bitmap bmp = (Bitmap) pbxInner.Image;
-			for( int i = xMin ; i < xMax ; ++i )
+			// Each pixel of the outline once: the corners with the top and bottom edges, and an edge
+			// that falls on the opposite one is not inverted back.
+			for( int i = xMin ; i <= xMax ; ++i )
 			{
 				bmp.SetPixel( i, yMin, GetComplement( bmp.GetPixel( i, yMin ) ) );
-				bmp.SetPixel( i, yMax, GetComplement( bmp.GetPixel( i, yMax ) ) );
+				if( yMax != yMin )
+				{
+					bmp.SetPixel( i, yMax, GetComplement( bmp.GetPixel( i, yMax ) ) );
+				}
 			}
-			for( int j = yMin ; j < yMax ; ++j )
+			for( int j = yMin + 1 ; j < yMax ; ++j )
 			{
 				bmp.SetPixel( xMin, j, GetComplement( bmp.GetPixel( xMin, j ) ) );
-				bmp.SetPixel( xMax, j, GetComplement( bmp.GetPixel( xMax, j ) ) );
+				if( xMax != xMin )
+				{
+					bmp.SetPixel( xMax, j, GetComplement( bmp.GetPixel( xMax, j ) ) );
+				}
 			}
 
 			// Refresh is needed because changes to the bitmap's pixels are not redrawn on their
@@ -419,9 +435,9 @@ namespace Obrilia.Basics.Controls
 
 		private Color GetComplement( Color c )
 		{
-			// ~v + 256 equals 255 - v for a byte: R 100 becomes 155. Applying it twice restores
-			// the colour.
-			return Color.FromArgb( ~c.R + 256, ~c.G + 256, ~c.B + 256 );
+			// ~v + 256 equals 255 - v for a byte: R 100 becomes 155. Alpha is kept, so applying it
+			// twice restores the colour.
+			return Color.FromArgb( c.A, ~c.R + 256, ~c.G + 256, ~c.B + 256 );
 		}
 
 		#endregion Rectangle
