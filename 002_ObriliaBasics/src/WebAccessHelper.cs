@@ -24,10 +24,13 @@ namespace Obrilia.Basics
 					// throws.
 					webRequest = (System.Net.HttpWebRequest) System.Net.WebRequest.Create( url );
 				}
-				System.Net.WebResponse webResponse = webRequest.GetResponse();
-				Console.Out.WriteLine( webResponse.ResponseUri );
-				System.IO.StreamReader sRead = new System.IO.StreamReader( webResponse.GetResponseStream() );
-				return sRead.ReadToEnd();
+				// Closing the response closes the stream that the reader reads.
+				using( System.Net.WebResponse webResponse = webRequest.GetResponse() )
+				{
+					Console.Out.WriteLine( webResponse.ResponseUri );
+					System.IO.StreamReader sRead = new System.IO.StreamReader( webResponse.GetResponseStream() );
+					return sRead.ReadToEnd();
+				}
 			}
 			catch( Exception err )
 			{
@@ -52,11 +55,14 @@ namespace Obrilia.Basics
 			{
 				webRequest = (System.Net.HttpWebRequest) System.Net.WebRequest.Create( url );
 			}
-			System.Net.WebResponse webResponse = webRequest.GetResponse();
+			using( System.Net.WebResponse webResponse = webRequest.GetResponse() )
+			using( Bitmap fromStream = new Bitmap( webResponse.GetResponseStream() ) )
+			{
+				// A bitmap needs its stream for as long as it lives, so a copy is returned.
+				Bitmap result = new Bitmap( fromStream );
 
-			Bitmap result = new Bitmap( webResponse.GetResponseStream() );
-
-			return result;
+				return result;
+			}
 		}
 	}
 }
