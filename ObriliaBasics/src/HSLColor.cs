@@ -41,21 +41,21 @@ namespace Obrilia.Basics
 			}
 			else
 			{
-				double varl2, vars;
+				double var1, var2;
 				if( lum < 0.5 )
 				{
-					vars = lum * ( 1.0 + sat );
+					var2 = lum * ( 1.0 + sat );
 				}
 				else
 				{
-					vars = ( lum + sat ) - ( sat * lum );
+					var2 = ( lum + sat ) - ( sat * lum );
 				}
-				// Example: lum 0.25, sat 0.5 gives vars 0.375 and varl2 0.125.
-				varl2 = 2.0 * lum - vars;
+				// Example: lum 0.25, sat 0.5 gives var2 0.375 and var1 0.125.
+				var1 = 2.0 * lum - var2;
 
-				red = 255.0 * Hue_2_RGB( varl2, vars, hue + 1.0 / 3.0 );
-				blue = 255.0 * Hue_2_RGB( varl2, vars, hue );
-				green = 255.0 * Hue_2_RGB( varl2, vars, hue - 1.0 / 3.0 );
+				red = 255.0 * Hue_2_RGB( var1, var2, hue + 1.0 / 3.0 );
+				blue = 255.0 * Hue_2_RGB( var1, var2, hue );
+				green = 255.0 * Hue_2_RGB( var1, var2, hue - 1.0 / 3.0 );
 			}
 		}
 

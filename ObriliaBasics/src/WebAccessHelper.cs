@@ -59,9 +59,7 @@ namespace Obrilia.Basics
 			using( Bitmap fromStream = new Bitmap( webResponse.GetResponseStream() ) )
 			{
 				// A bitmap needs its stream for as long as it lives, so a copy is returned.
-				Bitmap result = new Bitmap( fromStream );
-
-				return result;
+				return new Bitmap( fromStream );
 			}
 		}
 	}

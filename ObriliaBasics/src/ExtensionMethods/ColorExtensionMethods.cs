@@ -9,8 +9,7 @@ namespace Obrilia.Basics.ExtensionMethods
 		/// </summary>
 		public static System.Drawing.Color FromString( string colorName )
 		{
-			Color c = Color.FromName( colorName );
-			return c;
+			return Color.FromName( colorName );
 		}
 	}
 }
