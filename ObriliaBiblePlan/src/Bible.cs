@@ -217,12 +217,12 @@ namespace Obrilia.BiblePlan
         internal Book[] Books
         {
             get {
-                SortedList mySortedList = obtainAliasHashtable();
+                SortedList aliases = obtainAliasHashtable();
 
-                Book[] retVal = new Book[mySortedList.Count];
+                Book[] retVal = new Book[aliases.Count];
                 // Keys of the alias list are Book objects, so this gives each distinct book once,
                 // in the order Book sorts by.
-                mySortedList.Keys.CopyTo(retVal, 0);
+                aliases.Keys.CopyTo(retVal, 0);
 
                 return retVal;
             }
@@ -329,14 +329,13 @@ namespace Obrilia.BiblePlan
             numberWords = 0;
             numberVerses = 0;
             numberChapters = 0;
-            // The local array shadows the books field; Books already collapses aliases, so totals
-            // are not counted more than once.
-            Book[] books = Books;
-            for (int i = 0; i < books.Length; i++)
+            // Books already collapses aliases, so totals are not counted more than once.
+            Book[] distinctBooks = Books;
+            for (int i = 0; i < distinctBooks.Length; i++)
             {
-                this.numberWords += books[i].NumberWords;
-                this.numberVerses += books[i].NumberVerses;
-                this.numberChapters += books[i].NumberChapters;
+                this.numberWords += distinctBooks[i].NumberWords;
+                this.numberVerses += distinctBooks[i].NumberVerses;
+                this.numberChapters += distinctBooks[i].NumberChapters;
             }
             isDirty = false;
         }

@@ -230,7 +230,7 @@ namespace Obrilia.BiblePlan
             subDivisionsNeeded = "";
             // Example: a group of 30,000 words over 10 days gives 3,000 per day; with
             // MaxDaysPerUnit of 2 any unit under 6,000 words stays whole.
-            double averageScorePerDay = (double)Score / (double)days;
+            double averageScorePerDay = (double)Score / days;
             double maxScorePerUnit = 
                 SettingsHelper.MaxDaysPerUnit * averageScorePerDay;
             ArrayList al = new ArrayList();
@@ -366,7 +366,7 @@ namespace Obrilia.BiblePlan
                     int baseline = 2 * (int)Math.Ceiling(
                         boundaried.NumberWords / maxScorePerUnit);
                     int breakPoint = (int)Math.Ceiling(
-                        (double)boundaried.NumberVerses / (double)baseline);
+                        (double)boundaried.NumberVerses / baseline);
 
                     //  Now accumulate verses into chunks of breakPoint verses, 
                     //  which should get through all the verses over 'baseline' chunks.

@@ -129,7 +129,7 @@ namespace Obrilia.BiblePlan
                 totalScore += bookGroups[i].Score;
 		totalVerses += bookGroups[i].NumberVerses;
             }
-            this.scorePerDay = (double)totalScore / (double)days;
+            this.scorePerDay = (double)totalScore / days;
 
 
             //  hereafter simplified algorithm to group books.
@@ -224,8 +224,8 @@ namespace Obrilia.BiblePlan
 	                // Example: a group of 2,000 of 10,000 remaining words with 50 days left gets
 	                // 10 days.
 	                int daysToAllocate =
-	                        (int) Math.Round(((double) bookGroups[i].Score / (double)scoreRemaining) * daysRemaining);
-	                ((PlanGenerationArguments) e.Argument).OverallProgress = (int) (100 * (days - daysRemaining) / (double) days);
+	                        (int) Math.Round(((double) bookGroups[i].Score / scoreRemaining) * daysRemaining);
+	                ((PlanGenerationArguments) e.Argument).OverallProgress = (int) (100 * (days - daysRemaining) / days);
 	                ((PlanGenerationArguments) e.Argument).ProportionThisBookGroup = (int) (100 * daysToAllocate / (double) days);
 	                ((PlanGenerationArguments) e.Argument).ProgressThroughCurrentBookGroup = 0;
 					worker.ReportProgress (0, e.Argument);

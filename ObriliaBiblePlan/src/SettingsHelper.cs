@@ -19,7 +19,7 @@ namespace Obrilia.BiblePlan {
             get {
                 // This is the reciprocal of MaxDaysPerUnit, so a setting of 0 makes the result
                 // infinity.
-                return 1.0 / (BiblePlan.Properties.Settings.Default.LargestUnitSize * 2.0 / 100.0);
+                return 1.0 / MaxDaysPerUnit;
             }
         }
     }

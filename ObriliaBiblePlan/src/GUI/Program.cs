@@ -15,8 +15,7 @@ namespace Obrilia.BiblePlan.GUI {
             // clipboard so the user can paste them into an e-mail to the configured contact
             // address. Clipboard access needs the STA thread set on Main.
             try {
-                MainForm mainForm = new MainForm();
-                Application.Run(mainForm);
+                Application.Run(new MainForm());
             }
             catch (Exception ex) {
                 System.Windows.Forms.Clipboard.SetText(ex.ToString());
